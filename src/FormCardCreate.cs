@@ -1,5 +1,6 @@
 using System;
 using System.BOI;
+using Program = System.BOI.Program;
 using System.BOI.Common;
 using System.BOI.Forms;
 using System.Data;

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using System.BOI;
+using Program = System.BOI.Program;
 using System.BOI.Common;
 using System.BOI.Forms;
 

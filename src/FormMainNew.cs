@@ -65,6 +65,7 @@ namespace RenreNor
         private System.BOI.Forms.ToolStripMenuItem toolStripMenuItem_update;
         private System.Windows.Forms.Timer timer_login;
         private CefSharp.WinForms.WebView webView1;
+        private FormWindowState lastState = FormWindowState.Normal;
 
         /// <summary>
         /// 清理所有正在使用的资源。
@@ -325,7 +326,7 @@ namespace RenreNor
                 System.BOI.Program.UserForm.ChangeUI(this);
                 notifyIcon.Icon = this.Icon;
                 System.BOI.Program.PD.WebSiteName = "官网服务器";
-                System.BOI.Program.PD.WebSite = "http://portal.example/hy/";
+                System.BOI.Program.PD.WebSite = System.BOI.Common.INI.Load("Web", "WebSite", "http://portal.example/hy/");
                 ShowStatus("软件启动.");
 
                 System.BOI.Program.PD.HYID = 1;
@@ -818,6 +819,7 @@ namespace RenreNor
                 status_server.Text = "服务器: " + System.BOI.Program.PD.WebSiteName;
                 status_text.Text = "已成功登录.";
                 string[] ps = System.Environment.GetCommandLineArgs();
+                CallFunction("RefreshUser", true);
             }
             else if (func == "relogin")
             {
@@ -836,6 +838,17 @@ namespace RenreNor
                 System.BOI.Common.INI.Save("Login", "Username", objs[0].ToString());
                 System.BOI.Common.INI.Save("Login", "Password", objs[1].ToString());
                 FormDialog(typeof(FormLoginNew), ref param1);
+            }
+            else if (func == "RefreshUser")
+            {
+                //重新读取用户信息
+                System.BOI.Common.JSON json = new System.BOI.Common.JSON();
+                if ((bool)objs[0] && System.BOI.Program.UserForm.RequestFunc("getuserinfo", "", null, ref json))
+                {
+                    System.BOI.Program.PD.User.SetUser(json.c_hs["User"]);
+                    if (System.BOI.Program.UserForm.RequestFunc("getuserinfoext", "", null, ref json))
+                        System.BOI.Program.PD.User.SetUserInfoExt(json.c_hs["User"]);
+                }
             }
             else if (func == "copy")
             {
@@ -859,7 +872,7 @@ namespace RenreNor
                 if (saveDialog.ShowDialog() == DialogResult.OK)
                 {
                     fname = saveDialog.FileName;
-                    fname = fname.Substring(0, fname.LastIndexOf('\\'));
+                    fname = System.IO.Path.GetDirectoryName(fname);
                     System.BOI.Common.INI.Save("Web", "UploadPath", fname);
                     //上传图片
                     System.BOI.Common.HTTP http1 = new System.BOI.Common.HTTP();

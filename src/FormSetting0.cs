@@ -7,6 +7,7 @@ using System.IO;
 using System.Web;
 using System.Windows.Forms;
 using System.BOI;
+using Program = System.BOI.Program;
 using System.BOI.Common;
 using System.BOI.Forms;
 

@@ -244,6 +244,7 @@ namespace RenreNor
 			linkbtn_active.TabIndex = 304;
 			linkbtn_active.TabStop = true;
 			linkbtn_active.Text = "参加活动,免费申请高级会员！";
+			linkbtn_active.Click += btn_Click;
 			linkbtn_more.AutoSize = true;
 			linkbtn_more.Font = new Font("宋体", 12f, FontStyle.Bold);
 			linkbtn_more.LinkBehavior = LinkBehavior.HoverUnderline;

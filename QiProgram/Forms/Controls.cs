@@ -1,0 +1,89 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace System.BOI.Forms
+{
+    /// <summary>
+    /// 程序窗口的基类，主窗口通过CallFunction接收各窗口和网页的调用.
+    /// </summary>
+    public class Form : System.Windows.Forms.Form
+    {
+        public virtual object CallFunction(string func, params object[] objs)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// 标签：isLineDistance为true时逐行绘制文字，行间多出LineDistance像素（负数为更紧凑）.
+    /// </summary>
+    public class Label : System.Windows.Forms.Label
+    {
+        public bool isLineDistance { get; set; }
+
+        public int LineDistance { get; set; }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (!isLineDistance)
+            {
+                base.OnPaint(e);
+                return;
+            }
+            int lineHeight = Font.Height + LineDistance;
+            int width = ClientSize.Width - Padding.Horizontal;
+            int y = Padding.Top;
+            using (Brush brush = new SolidBrush(ForeColor))
+            {
+                foreach (string paragraph in Text.Replace("\r", "").Split('\n'))
+                {
+                    string line = "";
+                    foreach (char c in paragraph)
+                    {
+                        if (line.Length > 0 && e.Graphics.MeasureString(line + c, Font).Width > width)
+                        {
+                            e.Graphics.DrawString(line, Font, brush, Padding.Left, y);
+                            y += lineHeight;
+                            line = "";
+                        }
+                        line += c;
+                    }
+                    e.Graphics.DrawString(line, Font, brush, Padding.Left, y);
+                    y += lineHeight;
+                }
+            }
+        }
+    }
+
+    public class Button : System.Windows.Forms.Button { }
+
+    public class TextBox : System.Windows.Forms.TextBox { }
+
+    public class CheckBox : System.Windows.Forms.CheckBox { }
+
+    public class LinkLabel : System.Windows.Forms.LinkLabel { }
+
+    public class ComboBox : System.Windows.Forms.ComboBox { }
+
+    public class NumericUpDown : System.Windows.Forms.NumericUpDown { }
+
+    public class RadioButton : System.Windows.Forms.RadioButton { }
+
+    public class PictureBox : System.Windows.Forms.PictureBox { }
+
+    public class Panel : System.Windows.Forms.Panel { }
+
+    public class FlowLayoutPanel : System.Windows.Forms.FlowLayoutPanel { }
+
+    public class GroupBox : System.Windows.Forms.GroupBox { }
+
+    public class MenuStrip : System.Windows.Forms.MenuStrip { }
+
+    public class ToolStripMenuItem : System.Windows.Forms.ToolStripMenuItem { }
+
+    public class StatusStrip : System.Windows.Forms.StatusStrip { }
+
+    public class ToolStripStatusLabel : System.Windows.Forms.ToolStripStatusLabel { }
+
+    public class ToolStripProgressBar : System.Windows.Forms.ToolStripProgressBar { }
+}

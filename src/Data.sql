@@ -1,0 +1,11 @@
+CREATE TABLE IF NOT EXISTS W_Card (
+    ID INTEGER PRIMARY KEY,
+    Money INTEGER NOT NULL DEFAULT 0,
+    CardPass TEXT,
+    Status INTEGER NOT NULL DEFAULT 0,
+    CashUserID INTEGER NOT NULL DEFAULT 0,
+    CashAddtimes TEXT,
+    CashIP TEXT,
+    Addtimes TEXT,
+    IP TEXT
+);

@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using System.BOI.Common;
+using System.BOI.Program;
+using StubServer;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RenreNor.Tests
+{
+    /// <summary>
+    /// Starts the program as Main does and drives its windows from a WinForms timer on the test's thread:
+    /// each step is tried every 50 ms until it returns true. Actions that may open a modal window go
+    /// through Later, so the steps keep running inside that window's loop.
+    /// </summary>
+    static class Ui
+    {
+        public static Server Server;
+        public static FormMainNew Main;
+
+        static Ui()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+        }
+
+        public static string StartupFile(string name)
+        {
+            return Path.Combine(Application.StartupPath, name);
+        }
+
+        /// <summary>A fresh stub server, no Application.ini or Data.db, and [Web] WebSite pointed at the server.</summary>
+        public static Server StartServer()
+        {
+            if (Server != null) Server.Dispose();
+            foreach (string file in new[] { "Application.ini", "Data.db", "Error.log" }) File.Delete(StartupFile(file));
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Server = new Server(StartupFile("data.json"));
+            Server.Start(port);
+            INI.Save("Web", "WebSite", Server.BaseUrl);
+            return Server;
+        }
+
+        public static void Run(params Func<bool>[] steps)
+        {
+            PD.User.Logout();
+            Main = new FormMainNew();
+            int i = 0;
+            bool running = false, finished = false;
+            Exception error = null;
+            DateTime end = DateTime.Now.AddSeconds(30);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += (s, e) =>
+            {
+                if (running) return;
+                running = true;
+                try
+                {
+                    if (!finished && DateTime.Now > end)
+                    {
+                        error = new TimeoutException("step " + (i + 1) + " of " + steps.Length + " never finished; message box: " + Message());
+                        finished = true;
+                    }
+                    if (!finished)
+                    {
+                        if (steps[i]()) i++;
+                        finished = i == steps.Length;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                    finished = true;
+                }
+                finally
+                {
+                    running = false;
+                }
+                if (finished) CloseAll();
+            };
+            Main.Show();
+            timer.Start();
+            while (!Main.IsDisposed) Pump();
+            timer.Dispose();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static void Pump()
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+
+        /// <summary>Closes the newest window first: a modal one ends its loop, the main window last.</summary>
+        private static void CloseAll()
+        {
+            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Main && !f.IsDisposed);
+            if (top == null)
+            {
+                Main.Close();
+                return;
+            }
+            if (top.Modal) top.DialogResult = DialogResult.Cancel;
+            top.Close();
+        }
+
+        public static void Later(Action action)
+        {
+            Main.BeginInvoke(action);
+        }
+
+        public static Func<bool> Do(Action action)
+        {
+            return () =>
+            {
+                action();
+                return true;
+            };
+        }
+
+        public static Func<bool> Post(Action action)
+        {
+            return Do(() => Later(action));
+        }
+
+        public static T Find<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
+        }
+
+        public static T Ctl<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        public static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(obj);
+        }
+
+        public static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T found = c as T;
+                if (found != null && match(found)) return found;
+                found = Find(c, match);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        public static void ClickLink(Control parent, string text)
+        {
+            LinkLabel link = Find<LinkLabel>(parent, l => l.Text == text);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links.Count > 0 ? link.Links[0] : null) });
+        }
+
+        public static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Text of the open message box, or null.</summary>
+        public static string Message()
+        {
+            Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && !f.IsDisposed);
+            return box == null ? null : (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+        }
+
+        /// <summary>A step: waits for a message box, checks its text and answers it.</summary>
+        public static Func<bool> Expect(string text, DialogResult answer = DialogResult.OK)
+        {
+            return () =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm" && !f.IsDisposed);
+                if (box == null) return false;
+                Assert.Equal(text, Message());
+                box.DialogResult = answer;
+                box.Close();
+                return true;
+            };
+        }
+
+        /// <summary>A step: fills the login dialog when it shows, submits it and waits until the user is logged in.</summary>
+        public static Func<bool> Login(string user, string pass)
+        {
+            bool submitted = false;
+            return () =>
+            {
+                FormLoginNew login = Find<FormLoginNew>();
+                if (!submitted)
+                {
+                    if (login == null) return false;
+                    login.txt_user.Text = user;
+                    login.txt_pass.Text = pass;
+                    Later(() => Ctl<Button>(login, "btn_submit").PerformClick());
+                    submitted = true;
+                    return false;
+                }
+                return PD.User.Logined && login == null;
+            };
+        }
+
+        /// <summary>A page's call, as the browser hands it to the registered jsObj.</summary>
+        public static void Page(string cmd, string value)
+        {
+            new JsEvent().CallProgram(cmd, value);
+        }
+    }
+}
