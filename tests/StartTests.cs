@@ -12,13 +12,12 @@ namespace RenreNor.Tests
         public void Start_shows_the_product_and_opens_the_login_dialog_a_second_later()
         {
             Ui.StartServer();
-            DateTime shown = DateTime.MinValue;
+            DateTime started = DateTime.Now;
             Ui.Run(
-                Ui.Do(() => shown = DateTime.Now),
                 () => Ui.Find<FormLoginNew>() != null,
                 Ui.Do(() =>
                 {
-                    Assert.True(DateTime.Now - shown > TimeSpan.FromMilliseconds(800));
+                    Assert.True(DateTime.Now - started > TimeSpan.FromMilliseconds(900));
                     Assert.Equal("关键词批量生成软件 V2.1", Ui.Main.Text);
                     Assert.NotNull(Ui.Main.Icon);
                     Assert.NotNull(Ui.Main.BackgroundImage);
