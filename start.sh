@@ -4,8 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 PORT=${PORT:-8089}
-dotnet build src/RenreNor.csproj -nologo -v q
-dotnet build stubs/server/Server.csproj -nologo -v q
+dotnet build src/RenreNor.csproj -nologo -v q -clp:ErrorsOnly
+dotnet build stubs/server/Server.csproj -nologo -v q -clp:ErrorsOnly
 mono stubs/server/bin/Debug/net48/StubServer.exe "$PORT" &
 server=$!
 trap 'kill $server' EXIT

@@ -2,7 +2,7 @@
 # Builds everything and runs the tests under Mono, in a virtual display when there is none.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build tests/RenreNor.Tests.csproj -nologo -v q
+dotnet build tests/RenreNor.Tests.csproj -nologo -v q -clp:ErrorsOnly
 out=tests/bin/Debug/net48
 cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/* "$out"/
 cd "$out"

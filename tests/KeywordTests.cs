@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -14,7 +13,7 @@ namespace RenreNor.Tests
             Ui.Run(
                 () => Ui.Find<FormLoginNew>() != null,
                 Ui.Do(() => Ui.Find<FormLoginNew>().Close()),
-                Ui.Post(() => Ui.Field<MenuStrip>(Ui.Main, "menuStrip_Main").Items.Cast<ToolStripItem>().Single(m => m.Text == "关键词批量生成").PerformClick()),
+                Ui.Post(() => Ui.Menu("关键词批量生成").PerformClick()),
                 () => (dlg = Ui.Find<Form_Keyword>()) != null,
                 Ui.Do(() =>
                 {

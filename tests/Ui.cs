@@ -135,6 +135,34 @@ namespace RenreNor.Tests
             return Do(() => Later(action));
         }
 
+        /// <summary>A step that lets ms pass from its first try.</summary>
+        public static Func<bool> Wait(int ms)
+        {
+            DateTime until = DateTime.MaxValue;
+            return () =>
+            {
+                if (until == DateTime.MaxValue) until = DateTime.Now.AddMilliseconds(ms);
+                return DateTime.Now >= until;
+            };
+        }
+
+        public static ToolStripItem Menu(string text)
+        {
+            return Field<MenuStrip>(Main, "menuStrip_Main").Items.Cast<ToolStripItem>()
+                .Concat(Field<ToolStripMenuItem>(Main, "ToolStripMenuItem_yhzx").DropDownItems.Cast<ToolStripItem>()).Single(m => m.Text == text);
+        }
+
+        /// <summary>Whether the back end still accepts a session.</summary>
+        public static bool SessionAlive(int uid, int oid, string sid)
+        {
+            UserInfo user = PD.User;
+            PD.User = new UserInfo { ID = uid, OnlineID = oid, SID = sid };
+            JSON json = new JSON();
+            bool alive = UserForm.RequestFunc("getuserinfo", "", null, ref json);
+            PD.User = user;
+            return alive;
+        }
+
         public static T Find<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);

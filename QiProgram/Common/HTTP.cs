@@ -19,6 +19,11 @@ namespace System.BOI.Common
 
         internal int Timeout = 100000;
 
+        /// <summary>
+        /// 服务器设置的Cookie（如会话），所有请求共用.
+        /// </summary>
+        private static readonly CookieContainer jar = new CookieContainer();
+
         private readonly List<Cookie> cookies = new List<Cookie>();
 
         public void SetCookie(Cookie cookie)
@@ -31,8 +36,8 @@ namespace System.BOI.Common
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
             req.Timeout = Timeout;
             req.ReadWriteTimeout = Timeout;
-            req.CookieContainer = new CookieContainer();
-            foreach (Cookie c in cookies) req.CookieContainer.Add(req.RequestUri, new Cookie(c.Name, c.Value));
+            req.CookieContainer = jar;
+            foreach (Cookie c in cookies) jar.Add(req.RequestUri, new Cookie(c.Name, c.Value));
             return req;
         }
 

@@ -12,6 +12,17 @@ namespace System.BOI.Forms
         {
             return null;
         }
+
+        /// <summary>
+        /// 非模式打开的窗口（置顶窗口除外）作为主窗口的MDI子窗口，在建立窗口句柄之前设置.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            System.Windows.Forms.Form main = System.BOI.Program.PD.frmMain;
+            if (value && !IsHandleCreated && !Modal && !TopMost && Owner == null && main != null && main != this && main.IsMdiContainer && MdiParent == null)
+                MdiParent = main;
+            base.SetVisibleCore(value);
+        }
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace System.BOI.Program
     public static class UserForm
     {
         /// <summary>
-        /// 统一窗口外观：主窗口为MDI容器；其他窗口用主窗口的图标，非模式窗口作为主窗口的MDI子窗口.
+        /// 统一窗口外观：主窗口为MDI容器，其他窗口用主窗口的图标.
         /// </summary>
         public static void ChangeUI(System.Windows.Forms.Form form, System.Windows.Forms.Form owner = null, _Plam plam = _Plam.None)
         {
@@ -21,7 +21,6 @@ namespace System.BOI.Program
                 return;
             }
             form.Icon = PD.frmMain.Icon;
-            if (owner == null && !form.Modal && !form.TopMost && PD.frmMain.IsMdiContainer) form.MdiParent = PD.frmMain;
         }
 
         /// <summary>

@@ -122,6 +122,7 @@ namespace StubServer
             {
                 reply = Call(Path.GetFileNameWithoutExtension(path), q, files, ctx.Request.Cookies, ctx.Request.RemoteEndPoint.Address.ToString());
             }
+            if (reply.ContainsKey("sid")) ctx.Response.Headers.Add("Set-Cookie", "sid=" + reply["sid"] + "; path=/");
             Write(ctx, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(new JavaScriptSerializer().Serialize(reply)));
         }
 
