@@ -243,6 +243,20 @@ namespace RenreNor.Tests
             };
         }
 
+        /// <summary>A step: answers the open file dialog with a path.</summary>
+        public static Func<bool> ChooseFile(string path)
+        {
+            return () =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+                if (dlg == null) return false;
+                object owner = dlg.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).Text = path;
+                Later(() => Find<Button>(dlg, b => b.Text == "Open" || b.Text == "Save").PerformClick());
+                return true;
+            };
+        }
+
         /// <summary>A page's call, as the browser hands it to the registered jsObj.</summary>
         public static void Page(string cmd, string value)
         {
