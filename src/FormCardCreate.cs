@@ -101,9 +101,9 @@ namespace RenreNor {
                     }
                     this.uC_DataView1.dataGridView_DB.Columns[style.Name].Frozen = style.Frozen;
                     this.uC_DataView1.dataGridView_DB.Columns[style.Name].HeaderText = style.Caption;
+                    this.uC_DataView1.dataGridView_DB.Columns[style.Name].Width = style.Width;
                     // 33 plus 12 per caption character, so "充值卡号" gives 33 + 48 = 81.
                     this.uC_DataView1.dataGridView_DB.Columns[style.Name].MinimumWidth = 0x21 + (style.Caption.Length * 12);
-                    this.uC_DataView1.dataGridView_DB.Columns[style.Name].Width = style.Width;
                     this.uC_DataView1.dataGridView_DB.Columns[style.Name].DefaultCellStyle.Alignment = style.Alignment;
                 } else {
                     this.uC_DataView1.dataGridView_DB.Columns[style.Name].Visible = false;

@@ -173,10 +173,10 @@ namespace RenreNor
 					//最终附值 
 					uC_DataView1.dataGridView_DB.Columns[pStyle.Name].Frozen = pStyle.Frozen;
 					uC_DataView1.dataGridView_DB.Columns[pStyle.Name].HeaderText = pStyle.Caption;
+					uC_DataView1.dataGridView_DB.Columns[pStyle.Name].Width = pStyle.Width;
 					// The minimum width grows by 12 px per caption character, so the
 					// four-character "充值时间" gets 33 + 48 = 81.
 					uC_DataView1.dataGridView_DB.Columns[pStyle.Name].MinimumWidth = 33 + pStyle.Caption.Length * 12;
-					uC_DataView1.dataGridView_DB.Columns[pStyle.Name].Width = pStyle.Width;
 					uC_DataView1.dataGridView_DB.Columns[pStyle.Name].DefaultCellStyle.Alignment = pStyle.Alignment;
 
 				} else {

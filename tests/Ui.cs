@@ -90,10 +90,17 @@ namespace RenreNor.Tests
                 }
                 if (finished) CloseAll();
             };
+            ThreadExceptionEventHandler failed = (s, e) =>
+            {
+                if (error == null) error = e.Exception;
+                finished = true;
+            };
+            Application.ThreadException += failed;
             Main.Show();
             timer.Start();
             while (!Main.IsDisposed) Pump();
             timer.Dispose();
+            Application.ThreadException -= failed;
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
         }
 
@@ -241,6 +248,23 @@ namespace RenreNor.Tests
                 }
                 return PD.User.Logined && login == null;
             };
+        }
+
+        /// <summary>Types the shown code into the code box.</summary>
+        public static void TypeCode(System.BOI.Forms.UC_ImgCode code)
+        {
+            Find<TextBox>(code, t => true).Text = code.Text;
+        }
+
+        public static DataGridView Grid(Form form)
+        {
+            return Field<System.BOI.Forms.UC_DataView>(form, "uC_DataView1").dataGridView_DB;
+        }
+
+        /// <summary>A grid cell as shown, after the form's formatting.</summary>
+        public static string Shown(DataGridView grid, int row, string column)
+        {
+            return Convert.ToString(grid.Rows[row].Cells[column].FormattedValue);
         }
 
         /// <summary>A step: answers the open file dialog with a path.</summary>

@@ -13,6 +13,33 @@ namespace System.BOI.Forms
             return null;
         }
 
+        private CloseReason closeReason = CloseReason.None;
+        private bool formClosedRaised;
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            closeReason = e.CloseReason;
+            base.OnFormClosing(e);
+        }
+
+        /// <summary>
+        /// Mono在MDI子窗口的Closed事件中即释放窗口，所以先触发FormClosed，使其处理程序仍能读取窗口内容（同.NET的顺序）.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            if (IsMdiChild && !formClosedRaised)
+            {
+                formClosedRaised = true;
+                base.OnFormClosed(new FormClosedEventArgs(closeReason));
+            }
+            base.OnClosed(e);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (!formClosedRaised) base.OnFormClosed(e);
+        }
+
         /// <summary>
         /// 非模式打开的窗口（置顶窗口除外）作为主窗口的MDI子窗口，在建立窗口句柄之前设置.
         /// </summary>
