@@ -138,5 +138,44 @@ namespace RenreNor.Tests
                     Assert.Equal(new long[] { 100, 50, 20 }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt64(r.Cells["Money"].Value)));
                 }));
         }
+            [Fact]
+        public void Card_list_shows_the_row_index_toggles_the_choice_and_refreshes()
+        {
+            Ui.StartServer();
+            FormCardList form = null;
+            DataGridView grid = null;
+            Action<string, int> click = (column, row) => typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[column].Index, row) });
+            Ui.Run(
+                Ui.Login("demo", "demo123"),
+                Ui.Do(() =>
+                {
+                    Ui.Page("FormOpen", "FormCardList|1");
+                    form = Ui.Find<FormCardList>();
+                    grid = Ui.Grid(form);
+                }),
+                () => grid.Rows.Count == 2,
+                Ui.Do(() =>
+                {
+                    Assert.Equal(new[] { "img", "chk", "btn" }, grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Take(3).Select(c => c.Name));
+                    Assert.Equal("状态", grid.Columns["_Status"].HeaderText);
+                    Assert.False(grid.Columns["Status"].Visible);
+                    Assert.Equal(CommonApplication.UpUserEncrypt(7001) + "0050", Ui.Shown(grid, Row(grid, 7001), "ID"));
+                    click("chk", 0);
+                    Assert.Equal(true, grid.Rows[0].Cells["chk"].Value);
+                    click("chk", 0);
+                    Assert.Equal(false, grid.Rows[0].Cells["chk"].Value);
+                }),
+                Ui.Post(() => click("btn", 1)),
+                Ui.Expect("1"),
+                Ui.Do(() =>
+                {
+                    Ui.Server.Table("cards").Add(new System.Collections.Generic.Dictionary<string, object> {
+                        { "ID", 7003 }, { "UserID", 1001 }, { "Money", 20 }, { "CardPass", "11112222" }, { "Status", 0 }, { "CashUserID", 0 },
+                        { "CashAddtimes", null }, { "CashIP", "" }, { "Addtimes", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "IP", "127.0.0.1" } });
+                    Ui.ClickLink(form, "刷新");
+                }),
+                () => grid.Rows.Count == 3);
+        }
     }
 }
