@@ -110,10 +110,11 @@ namespace RenreNor.Tests
             Thread.Sleep(10);
         }
 
-        /// <summary>Closes the newest window first: a modal one ends its loop, the main window last.</summary>
+        /// <summary>Closes the newest modal window first (others stay disabled under it), then the newest other one, the main window last.</summary>
         private static void CloseAll()
         {
-            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Main && !f.IsDisposed);
+            Form[] open = Application.OpenForms.Cast<Form>().Where(f => f != Main && !f.IsDisposed).ToArray();
+            Form top = open.LastOrDefault(f => f.Modal) ?? open.LastOrDefault();
             if (top == null)
             {
                 Main.Close();
