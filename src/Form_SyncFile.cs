@@ -320,7 +320,7 @@ namespace RenreNor {
             };
             if (save.ShowDialog() == DialogResult.OK) {
                 syncFile = save.FileName;
-                ToolStripMenuItem_save_Click(sender, e);
+                ToolStripMenuItem_save_Click(sender, null);
             }
 
         }

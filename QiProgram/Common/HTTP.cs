@@ -20,7 +20,7 @@ namespace System.BOI.Common
         internal int Timeout = 100000;
 
         /// <summary>
-        /// 服务器设置的Cookie（如会话），所有请求共用.
+        /// 服务器设置的Cookie（如会话），之后的请求都带上；SetCookie设置的同名Cookie只用于本对象的请求.
         /// </summary>
         private static readonly CookieContainer jar = new CookieContainer();
 
@@ -36,16 +36,21 @@ namespace System.BOI.Common
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
             req.Timeout = Timeout;
             req.ReadWriteTimeout = Timeout;
-            req.CookieContainer = jar;
-            foreach (Cookie c in cookies) jar.Add(req.RequestUri, new Cookie(c.Name, c.Value));
+            req.CookieContainer = new CookieContainer();
+            foreach (Cookie c in jar.GetCookies(req.RequestUri))
+            {
+                if (!cookies.Exists(x => x.Name == c.Name)) req.CookieContainer.Add(req.RequestUri, new Cookie(c.Name, c.Value));
+            }
+            foreach (Cookie c in cookies) req.CookieContainer.Add(req.RequestUri, new Cookie(c.Name, c.Value));
             return req;
         }
 
         private static string ReadText(HttpWebRequest req)
         {
-            using (WebResponse resp = req.GetResponse())
+            using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
             using (StreamReader sr = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
             {
+                jar.Add(resp.Cookies);
                 return sr.ReadToEnd();
             }
         }

@@ -41,6 +41,14 @@ namespace System.BOI.Forms
         }
 
         /// <summary>
+        /// 在Load中关闭的MDI子窗口已被释放，Mono随后仍会通知位置变化，此时不再处理.
+        /// </summary>
+        protected override void OnLocationChanged(EventArgs e)
+        {
+            if (!IsDisposed) base.OnLocationChanged(e);
+        }
+
+        /// <summary>
         /// 非模式打开的窗口（置顶窗口除外）作为主窗口的MDI子窗口，在建立窗口句柄之前设置.
         /// </summary>
         protected override void SetVisibleCore(bool value)
