@@ -136,7 +136,8 @@ namespace RenreNor.Tests
                     Assert.Equal(130, grid.Columns["CardPass"].Width);
                     Assert.Equal(new[] { "Money", "DESC" }, Ui.Field<UC_DataView>(form, "uC_DataView1").LastSort);
                     Assert.Equal(new long[] { 100, 50, 20 }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt64(r.Cells["Money"].Value)));
-                }));
+                }),
+                Ui.Wait(1000));
         }
             [Fact]
         public void Card_list_shows_the_row_index_toggles_the_choice_and_refreshes()

@@ -99,6 +99,7 @@ namespace RenreNor.Tests
             Main.Show();
             timer.Start();
             while (!Main.IsDisposed) Pump();
+            for (DateTime drain = DateTime.Now.AddMilliseconds(300); DateTime.Now < drain;) Pump();
             timer.Dispose();
             Application.ThreadException -= failed;
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
