@@ -5,7 +5,6 @@ using System.BOI.Forms;
 using System.BOI.Program;
 using Xunit;
 using Button = System.BOI.Forms.Button;
-using Form = System.Windows.Forms.Form;
 using Label = System.BOI.Forms.Label;
 using NumericUpDown = System.BOI.Forms.NumericUpDown;
 using TextBox = System.BOI.Forms.TextBox;
@@ -19,15 +18,6 @@ namespace RenreNor.Tests
             return Convert.ToInt32(Ui.Server.User(id)["Points"]);
         }
 
-        private static Func<bool> Submit(Func<Form> form, string pass2, bool typeCode)
-        {
-            return Ui.Do(() =>
-            {
-                Ui.Ctl<TextBox>(form(), "txt_pass2").Text = pass2;
-                if (typeCode) Ui.TypeCode(Ui.Ctl<UC_ImgCode>(form(), "uC_ImgCode"));
-                Ui.Later(() => Ui.Ctl<Button>(form(), "btn_submit").PerformClick());
-            });
-        }
 
         [Fact]
         public void Buying_points_prices_whole_thousands_and_pays_from_the_funds()
@@ -45,7 +35,7 @@ namespace RenreNor.Tests
                     Assert.Equal("售价:2.0元", Ui.Ctl<Label>(form, "lab_money").Text);
                     Assert.Equal(Color.Green, Ui.Ctl<Label>(form, "lab_money").ForeColor);
                 }),
-                Submit(() => form, "8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("积分购买成功"),
                 () => PD.User.Points == 102000,
                 Ui.Do(() =>
@@ -67,11 +57,11 @@ namespace RenreNor.Tests
                     Ui.Page("FormOpen", "FormPointBuy|1");
                     form = Ui.Find<FormPointBuy>();
                 }),
-                Submit(() => form, "8888", false),
+                Ui.Submit(() => form, "8888", false),
                 Ui.Expect("请输入验证码"),
-                Submit(() => form, "8", true),
+                Ui.Submit(() => form, "8", true),
                 Ui.Expect("请输入正确的安全密码(注意：不是登录密码)"),
-                Submit(() => form, "1234", true),
+                Ui.Submit(() => form, "1234", true),
                 Ui.Expect("安全密码错误"),
                 Ui.Do(() =>
                 {
@@ -79,7 +69,7 @@ namespace RenreNor.Tests
                     Assert.Equal("售价:2000.0元", Ui.Ctl<Label>(form, "lab_money").Text);
                     Assert.Equal(Color.Red, Ui.Ctl<Label>(form, "lab_money").ForeColor);
                 }),
-                Submit(() => form, "8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("您账户余额不足"),
                 Ui.Do(() => Assert.Equal(100000, Points(1001))));
         }
@@ -106,7 +96,7 @@ namespace RenreNor.Tests
                     Assert.Equal(Color.Green, Ui.Ctl<Label>(form, "lab_money").ForeColor);
                     Ui.Ctl<System.BOI.Forms.CheckBox>(form, "chk_less").Checked = true;
                 }),
-                Submit(() => form, "8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("积分转移成功"),
                 Ui.Do(() =>
                 {
@@ -141,14 +131,14 @@ namespace RenreNor.Tests
                     Assert.Equal("代理商免费", Ui.Ctl<Label>(form, "lab_money").Text);
                     Ui.Ctl<TextBox>(form, "txt_clientcode").Text = "ZZZZ";
                 }),
-                Submit(() => form, "8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("账号代码错误"),
                 Ui.Do(() =>
                 {
                     Ui.Ctl<TextBox>(form, "txt_clientcode").Text = CommonApplication.UpUserEncrypt(1001);
                     Ui.Ctl<NumericUpDown>(form, "nd_point").Value = 15010;
                 }),
-                Submit(() => form, "8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("您账户积分不足"),
                 Ui.Do(() => Assert.Equal(20000, Points(1002))));
         }

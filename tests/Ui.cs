@@ -252,6 +252,17 @@ namespace RenreNor.Tests
             };
         }
 
+        /// <summary>A step: fills the security password (and the code) of a form and presses its submit button.</summary>
+        public static Func<bool> Submit(Func<Control> form, string pass2, bool typeCode)
+        {
+            return Do(() =>
+            {
+                Ctl<TextBox>(form(), "txt_pass2").Text = pass2;
+                if (typeCode) TypeCode(Ctl<System.BOI.Forms.UC_ImgCode>(form(), "uC_ImgCode"));
+                Later(() => Ctl<Button>(form(), "btn_submit").PerformClick());
+            });
+        }
+
         /// <summary>Types the shown code into the code box.</summary>
         public static void TypeCode(System.BOI.Forms.UC_ImgCode code)
         {

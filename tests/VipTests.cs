@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.BOI.Forms;
 using System.BOI.Program;
 using Xunit;
-using Button = System.BOI.Forms.Button;
-using Form = System.Windows.Forms.Form;
 using Label = System.BOI.Forms.Label;
 using RadioButton = System.BOI.Forms.RadioButton;
 using TextBox = System.BOI.Forms.TextBox;
@@ -16,15 +14,6 @@ namespace RenreNor.Tests
     {
         private static FormUserVIP form;
 
-        private static Func<bool> Submit(string pass2, bool typeCode)
-        {
-            return Ui.Do(() =>
-            {
-                Ui.Ctl<TextBox>(form, "txt_pass2").Text = pass2;
-                if (typeCode) Ui.TypeCode(Ui.Ctl<UC_ImgCode>(form, "uC_ImgCode"));
-                Ui.Later(() => Ui.Ctl<Button>(form, "btn_submit").PerformClick());
-            });
-        }
 
         private static Func<bool> Open()
         {
@@ -55,14 +44,14 @@ namespace RenreNor.Tests
                     Assert.Equal(new[] { "10元 1个月", "24元 3个月", "44元 6个月", "80元 1年", "150元 2年" },
                         new[] { "rb_m1", "rb_m3", "rb_m6", "rb_m12", "rb_m24" }.Select(n => Ui.Ctl<RadioButton>(form, n).Text));
                 }),
-                Submit("8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("请选择申请期限"),
                 Ui.Do(() => Ui.Ctl<RadioButton>(form, "rb_m3").Checked = true),
-                Submit("8888", false),
+                Ui.Submit(() => form, "8888", false),
                 Ui.Expect("请输入验证码"),
-                Submit("8", true),
+                Ui.Submit(() => form, "8", true),
                 Ui.Expect("请输入正确的安全密码(注意：不是登录密码)"),
-                Submit("8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("恭喜！申请成功"),
                 Ui.Do(() =>
                 {
@@ -86,7 +75,7 @@ namespace RenreNor.Tests
                     Ui.Ctl<System.BOI.Forms.ComboBox>(form, "cmb_vip").SelectedIndex = 1;
                     Ui.Ctl<RadioButton>(form, "rb_m1").Checked = true;
                 }),
-                Submit("8888", true),
+                Ui.Submit(() => form, "8888", true),
                 Ui.Expect("您已经是更高级别会员，继续将会降低用户级别，是否继续？", DialogResult.Yes),
                 Ui.Expect("您续费后，此前的VIP期限将作废，是否继续？", DialogResult.No),
                 Ui.Do(() => Assert.Equal(3, Convert.ToInt32(Ui.Server.User(1002)["userpower"]))),
