@@ -25,8 +25,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormCardCreate|1");
-                    form = Ui.Find<FormCardCreate>();
+                    form = Ui.Open<FormCardCreate>();
                     grid = Ui.Grid(form);
                     Assert.Equal(0, grid.Rows.Count);
                 }),
@@ -73,8 +72,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormCardCreate|1");
-                    form = Ui.Find<FormCardCreate>();
+                    form = Ui.Open<FormCardCreate>();
                     Ui.Ctl<System.BOI.Forms.ComboBox>(form, "cmb_money").SelectedIndex = 8;
                 }),
                 submit("8888", false, 1),
@@ -100,8 +98,7 @@ namespace RenreNor.Tests
             DataGridView grid = null;
             Action open = () =>
             {
-                Ui.Page("FormOpen", "FormCardCreate|1");
-                form = Ui.Find<FormCardCreate>();
+                form = Ui.Open<FormCardCreate>();
                 grid = Ui.Grid(form);
             };
             Action<int, int, string> filter = (money, status, code) =>
@@ -151,8 +148,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormCardList|1");
-                    form = Ui.Find<FormCardList>();
+                    form = Ui.Open<FormCardList>();
                     grid = Ui.Grid(form);
                 }),
                 () => grid.Rows.Count == 2,

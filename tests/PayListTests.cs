@@ -17,8 +17,7 @@ namespace RenreNor.Tests
             DataGridView grid = null;
             System.Action open = () =>
             {
-                Ui.Page("FormOpen", "FormPayList|1");
-                form = Ui.Find<FormPayList>();
+                form = Ui.Open<FormPayList>();
                 grid = Ui.Grid(form);
             };
             System.Func<string[]> column = () => Enumerable.Range(0, grid.Rows.Count).Select(i => Ui.Shown(grid, i, "Status")).ToArray();

@@ -28,8 +28,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormPointBuy|1");
-                    form = Ui.Find<FormPointBuy>();
+                    form = Ui.Open<FormPointBuy>();
                     Ui.Ctl<NumericUpDown>(form, "nd_point").Value = 2500;
                     Assert.Equal(2000, Ui.Ctl<NumericUpDown>(form, "nd_point").Value);
                     Assert.Equal("售价:2.0元", Ui.Ctl<Label>(form, "lab_money").Text);
@@ -54,8 +53,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormPointBuy|1");
-                    form = Ui.Find<FormPointBuy>();
+                    form = Ui.Open<FormPointBuy>();
                 }),
                 Ui.Submit(() => form, "8888", false),
                 Ui.Expect("请输入验证码"),
@@ -81,8 +79,7 @@ namespace RenreNor.Tests
             FormPointMove form = null;
             Action open = () =>
             {
-                Ui.Page("FormOpen", "FormPointMove|1");
-                form = Ui.Find<FormPointMove>();
+                form = Ui.Open<FormPointMove>();
                 Ui.Ctl<TextBox>(form, "txt_clientcode").Text = CommonApplication.UpUserEncrypt(1002);
             };
             Ui.Run(
@@ -126,8 +123,7 @@ namespace RenreNor.Tests
                 Ui.Login("pro", "pro123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormPointMove|1");
-                    form = Ui.Find<FormPointMove>();
+                    form = Ui.Open<FormPointMove>();
                     Assert.Equal("代理商免费", Ui.Ctl<Label>(form, "lab_money").Text);
                     Ui.Ctl<TextBox>(form, "txt_clientcode").Text = "ZZZZ";
                 }),

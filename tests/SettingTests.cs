@@ -22,8 +22,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormSetting0|1");
-                    form = Ui.Find<FormSetting0>();
+                    form = Ui.Open<FormSetting0>();
                     Assert.Equal(5000, Ui.Ctl<NumericUpDown>(form, "nd_1").Value);
                     Ui.Ctl<NumericUpDown>(form, "nd_1").Value = 7000;
                     Ui.Ctl<Button>(form, "btn_submit").PerformClick();
@@ -42,8 +41,7 @@ namespace RenreNor.Tests
                 {
                     Assert.Equal(7000, PD.Timeout_Web);
                     File.WriteAllText(Ui.StartupFile("Setting_Main.xml"), "<Setting />");
-                    Ui.Page("FormOpen", "FormSetting0|1");
-                    Ui.Ctl<Button>(Ui.Find<FormSetting0>(), "btn_reset").PerformClick();
+                    Ui.Ctl<Button>(Ui.Open<FormSetting0>(), "btn_reset").PerformClick();
                     Assert.False(File.Exists(Ui.StartupFile("Application.ini")));
                     Assert.False(File.Exists(Ui.StartupFile("Setting_Main.xml")));
                 }));
@@ -59,8 +57,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormLoading|1");
-                    form = Ui.Find<FormLoading>();
+                    form = Ui.Open<FormLoading>();
                     // Xvfb runs no window manager, which would report the activation.
                     Raise(form, "OnActivated");
                 }),
@@ -87,8 +84,7 @@ namespace RenreNor.Tests
                 Ui.Login("demo", "demo123"),
                 Ui.Do(() =>
                 {
-                    Ui.Page("FormOpen", "FormInnerMsg|1");
-                    FormInnerMsg msg = Ui.Find<FormInnerMsg>();
+                    FormInnerMsg msg = Ui.Open<FormInnerMsg>();
                     Assert.True(msg.LoadMsg(1));
                     Assert.Equal("欢迎使用", Ui.Field<Label>(msg, "lab_title").Text);
                     Assert.Equal("欢迎使用关键词批量生成软件，如有问题请联系客服。", Ui.Field<TextBox>(msg, "txt_msg").Text);

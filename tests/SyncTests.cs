@@ -19,8 +19,7 @@ namespace RenreNor.Tests
         {
             return Ui.Do(() =>
             {
-                Ui.Page("FormOpen", "Form_SyncFile|1");
-                form = Ui.Find<Form_SyncFile>();
+                form = Ui.Open<Form_SyncFile>();
             });
         }
 

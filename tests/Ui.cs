@@ -294,6 +294,13 @@ namespace RenreNor.Tests
             };
         }
 
+        /// <summary>Opens a window by name as a page does, and returns it.</summary>
+        public static T Open<T>() where T : Form
+        {
+            Page("FormOpen", typeof(T).Name + "|1");
+            return Find<T>();
+        }
+
         /// <summary>A page's call, as the browser hands it to the registered jsObj.</summary>
         public static void Page(string cmd, string value)
         {

@@ -19,8 +19,7 @@ namespace RenreNor.Tests
         {
             return Ui.Do(() =>
             {
-                Ui.Page("FormOpen", "FormUserVIP|1");
-                form = Ui.Find<FormUserVIP>();
+                form = Ui.Open<FormUserVIP>();
             });
         }
 
