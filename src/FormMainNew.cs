@@ -903,6 +903,10 @@ namespace RenreNor
             {
                 System.BOI.Forms.CommonForm.ShowMessage(objs[0].ToString());
             }
+            else if (func == "ShowStatus")
+            {
+                ShowStatus(objs[0].ToString());
+            }
             else if (func == "Status_Text")
             {
                 status_text.Text = objs[0].ToString();

@@ -142,6 +142,8 @@ namespace RenreNor.Tests
             Ui.StartServer();
             FormCardList form = null;
             DataGridView grid = null;
+            string[] order = null;
+            Func<string[]> shownOrder = () => grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.Name).ToArray();
             Action<string, int> click = (column, row) => typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[column].Index, row) });
             Ui.Run(
@@ -154,7 +156,8 @@ namespace RenreNor.Tests
                 () => grid.Rows.Count == 2,
                 Ui.Do(() =>
                 {
-                    Assert.Equal(new[] { "img", "chk", "btn" }, grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Take(3).Select(c => c.Name));
+                    order = shownOrder();
+                    Assert.Equal(new[] { "img", "chk", "btn" }, order.Take(3));
                     Assert.Equal("状态", grid.Columns["_Status"].HeaderText);
                     Assert.False(grid.Columns["Status"].Visible);
                     Assert.Equal(CommonApplication.UpUserEncrypt(7001) + "0050", Ui.Shown(grid, Row(grid, 7001), "ID"));
@@ -172,7 +175,8 @@ namespace RenreNor.Tests
                         { "CashAddtimes", null }, { "CashIP", "" }, { "Addtimes", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "IP", "127.0.0.1" } });
                     Ui.ClickLink(form, "刷新");
                 }),
-                () => grid.Rows.Count == 3);
+                () => grid.Rows.Count == 3,
+                Ui.Do(() => Assert.Equal(order, shownOrder())));
         }
     }
 }

@@ -71,7 +71,10 @@ namespace RenreNor.Tests
                     Assert.False(PD.User.Logined);
                     Assert.Same(login, Ui.Find<FormLoginNew>());
                     AssertMenus(false);
-                }));
+                    login.Close();
+                }),
+                () => Ui.Find<FormLoginNew>() == null,
+                Ui.Do(() => Assert.Equal("请登录或注册新用户.", Ui.Main.status_text.Text)));
         }
 
         [Fact]

@@ -146,23 +146,27 @@ namespace System.BOI.Forms
             List<DataGridViewColumn> saved = new List<DataGridViewColumn>();
             foreach (DataGridViewColumn col in dataGridView_DB.Columns) saved.Add(col);
             saved.Sort((a, b) => a.DisplayIndex.CompareTo(b.DisplayIndex));
+            // The form's own (unbound) columns go back in shown order, so the columns stand in the order
+            // they are shown: Mono places columns of equal DisplayIndex by that order.
+            List<DataGridViewColumn> own = saved.FindAll(c => !c.IsDataBound);
+            foreach (DataGridViewColumn col in own) dataGridView_DB.Columns.Remove(col);
             dataGridView_DB.DataSource = dtSource;
+            int position = 0;
             foreach (DataGridViewColumn old in saved)
             {
+                if (own.Contains(old)) dataGridView_DB.Columns.Insert(position, old);
                 if (!dataGridView_DB.Columns.Contains(old.Name)) continue;
                 DataGridViewColumn col = dataGridView_DB.Columns[old.Name];
-                if (col == old) continue;
-                col.HeaderText = old.HeaderText;
-                col.MinimumWidth = old.MinimumWidth;
-                col.Width = old.Width;
-                col.Visible = old.Visible;
-                col.Frozen = old.Frozen;
-                col.DefaultCellStyle.Alignment = old.DefaultCellStyle.Alignment;
-            }
-            for (int i = 0; i < saved.Count; i++)
-            {
-                if (dataGridView_DB.Columns.Contains(saved[i].Name))
-                    dataGridView_DB.Columns[saved[i].Name].DisplayIndex = Math.Min(i, dataGridView_DB.Columns.Count - 1);
+                if (col != old)
+                {
+                    col.HeaderText = old.HeaderText;
+                    col.MinimumWidth = old.MinimumWidth;
+                    col.Width = old.Width;
+                    col.Visible = old.Visible;
+                    col.Frozen = old.Frozen;
+                    col.DefaultCellStyle.Alignment = old.DefaultCellStyle.Alignment;
+                }
+                col.DisplayIndex = position++;
             }
         }
 
