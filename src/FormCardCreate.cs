@@ -202,7 +202,7 @@ namespace RenreNor {
                             // The redeem time is blanked whenever the card has no redeeming
                             // account.
                             long num = Convert.ToInt64(this.uC_DataView1.dataGridView_DB.Rows[e.RowIndex].Cells["CashUserID"].Value);
-                            if (num == 0) {
+                            if (num <= 0) {
                                 e.Value = "";
                             }
                         }

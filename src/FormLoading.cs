@@ -53,11 +53,12 @@ namespace RenreNor
             }
             LinearGradientBrush lgb = new LinearGradientBrush(rc, Color.FromArgb(0xB3, 0xE1, 0xff), Color.FromArgb(218, 241, 255), LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(lgb, rc);
+            lgb.Dispose();
             // DrawRectangle covers Width + 1 pixels, so shrink by one to keep the border on the
             // filled area.
             rc.Width -= 1;
             rc.Height -= 1;
-            e.Graphics.DrawRectangle(new Pen(Color.Gray, 1), rc);
+            using (Pen pen = new Pen(Color.Gray, 1)) e.Graphics.DrawRectangle(pen, rc);
 
         }
 

@@ -682,8 +682,9 @@ namespace RenreNor
                 DialogResult dlgRet = (DialogResult)r.Invoke(frm, null);
                 if (dlgRet == DialogResult.OK)
                 {
-                    extobj = p.GetValue(frm, null);
+                    extobj = type.GetProperty("Tag").GetValue(frm, null);
                 }
+                ((IDisposable)frm).Dispose();
                 return dlgRet;
             }
             catch (Exception ex) { System.BOI.Common.CommonFunction.CatchLog(ex, true); }
@@ -889,6 +890,7 @@ namespace RenreNor
                         System.BOI.Forms.CommonForm.ShowMessage("上传失败");
                         return "";
                     }
+                    return url;
                 }
             }
             else if (func == "office")
@@ -1032,6 +1034,7 @@ namespace RenreNor
             if (IsWebUrl(url))
             {
                 Process.Start(url);
+                e.Cancel = true;
             }
         }
 

@@ -201,7 +201,7 @@ namespace RenreNor
             }
             finally
             {
-                if (wait != null) this.Controls.Remove(wait);
+                if (wait != null) { this.Controls.Remove(wait); wait.Dispose(); }
             }
         }
         void SaveParams()

@@ -176,11 +176,11 @@ namespace RenreNor {
 
                     if (bcause) {
                         HashAlgorithm algorithm = HashAlgorithm.Create();
-                        FileStream source_stream = new FileStream(file.FullName, FileMode.Open);
+                        FileStream source_stream = new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                         byte[] source_hash = algorithm.ComputeHash(source_stream);
                         source_stream.Close();
 
-                        FileStream dest_stream = new FileStream(destFile.FullName, FileMode.Open);
+                        FileStream dest_stream = new FileStream(destFile.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                         byte[] dest_hash = algorithm.ComputeHash(dest_stream);
                         dest_stream.Close();
 
@@ -248,9 +248,13 @@ namespace RenreNor {
                 CheckFileExists = true
             };
             if (open.ShowDialog() == DialogResult.OK) {
+                SyncSetting opened = (SyncSetting)CommonFunction.LoadXml(open.FileName, typeof(SyncSetting));
+                if (opened == null || !FillSetting(opened)) {
+                    lab_total.Text = "文件打开失败";
+                    return;
+                }
                 syncFile = open.FileName;
-                set = (SyncSetting)CommonFunction.LoadXml(syncFile, typeof(SyncSetting));
-                FillSetting(set);
+                set = opened;
                 lab_total.Text = "文件已打开";
                 toollab_file.Text = syncFile;
             }
@@ -335,9 +339,14 @@ namespace RenreNor {
                 CommonForm.ShowMessage("源文件夹和目标文件夹不能相同");
                 return;
             }
-            DirectoryInfo dir = new DirectoryInfo(txt_path1.Text);
-            if (!dir.Exists) {
+            DirectoryInfo dir = string.IsNullOrWhiteSpace(txt_path1.Text) ? null : new DirectoryInfo(txt_path1.Text);
+            if (dir == null || !dir.Exists) {
                 CommonForm.ShowMessage("源文件夹不存在");
+                return;
+            }
+            // A target inside the source would be synced into itself again and again.
+            if (Path.GetFullPath(txt_path2.Text).StartsWith(dir.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)) {
+                CommonForm.ShowMessage("目标文件夹不能在源文件夹内");
                 return;
             }
 

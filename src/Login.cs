@@ -318,7 +318,7 @@ namespace RenreNor
 					//保存登录信息，方便下次自动填入
 					PD.Username = user;
 					INI.Save("Login", "Username", PD.Username, true);
-					PD.Password = pass;
+					PD.Password = chk_saveuser.Checked ? pass : "";
 					INI.Save("Login", "Password", PD.Password, true);
 					PD.saveuser = chk_saveuser.Checked;
 					INI.Save("Login", "saveuser", PD.saveuser);

@@ -10,6 +10,7 @@ namespace RenreNor.Tests
         {
             Ui.StartServer();
             Form_Keyword dlg = null;
+            object tag = null;
             Ui.Run(
                 () => Ui.Find<FormLoginNew>() != null,
                 Ui.Do(() => Ui.Find<FormLoginNew>().Close()),
@@ -39,7 +40,18 @@ namespace RenreNor.Tests
                 }),
                 Ui.Post(() => Ui.Ctl<Button>(dlg, "btn_create").PerformClick()),
                 Ui.Expect("生成方式AD用到的D组没有关键词"),
-                Ui.Do(() => Assert.Equal("共生成2个关键词", Ui.Ctl<Label>(dlg, "lab_total").Text)));
+                Ui.Do(() =>
+                {
+                    Assert.Equal("共生成2个关键词", Ui.Ctl<Label>(dlg, "lab_total").Text);
+                    dlg.Close();
+                }),
+                () => Ui.Find<Form_Keyword>() == null,
+                // A dialog opened by a tag that closes with OK hands back its Tag.
+                Ui.Post(() => tag = Ui.Main.ExecuteTag("FormDialog|Form_Keyword|红色")),
+                () => (dlg = Ui.Find<Form_Keyword>()) != null,
+                Ui.Do(() => dlg.DialogResult = DialogResult.OK),
+                () => tag != null,
+                Ui.Do(() => Assert.Equal("红色", tag)));
         }
     }
 }

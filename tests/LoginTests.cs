@@ -48,7 +48,7 @@ namespace RenreNor.Tests
         }
 
         [Fact]
-        public void Login_refuses_short_input_and_a_wrong_password()
+        public void Login_refuses_short_input_and_a_wrong_password_and_keeps_the_password_only_when_asked()
         {
             Ui.StartServer();
             FormLoginNew login = null;
@@ -74,7 +74,15 @@ namespace RenreNor.Tests
                     login.Close();
                 }),
                 () => Ui.Find<FormLoginNew>() == null,
-                Ui.Do(() => Assert.Equal("请登录或注册新用户.", Ui.Main.status_text.Text)));
+                Ui.Do(() => Assert.Equal("请登录或注册新用户.", Ui.Main.status_text.Text)),
+                Ui.Post(() => Ui.Menu("用户登录").PerformClick()),
+                Ui.Login("demo", "demo123"),
+                Ui.Do(() =>
+                {
+                    Assert.Equal("demo", INI.Load("Login", "Username", ""));
+                    Assert.Equal("", INI.Load("Login", "Password", ""));
+                    Assert.False(INI.Load("Login", "saveuser", false));
+                }));
         }
 
         [Fact]

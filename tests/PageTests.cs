@@ -88,18 +88,20 @@ namespace RenreNor.Tests
         }
 
         [Fact]
-        public void Upload_sends_the_chosen_file_with_the_session_and_refuses_a_reply_outside_upload()
+        public void Upload_sends_the_chosen_file_with_the_session_returns_its_url_and_refuses_a_reply_outside_upload()
         {
             Ui.StartServer();
             string file = Path.Combine(Path.GetTempPath(), "renrenor-upload.txt");
             File.WriteAllText(file, "附件内容");
+            object url = null;
             Ui.Run(
                 Ui.Login("demo", "demo123"),
-                Ui.Post(() => Ui.Page("upload", "img")),
+                Ui.Post(() => url = PD.frmMain.CallFunction("upload", "img")),
                 Ui.ChooseFile(file),
-                () => Ui.Server.Uploads.ContainsKey("upload/1001_renrenor-upload.txt"),
+                () => url != null,
                 Ui.Do(() =>
                 {
+                    Assert.Equal("upload/1001_renrenor-upload.txt", url);
                     Assert.Equal("附件内容", System.Text.Encoding.UTF8.GetString(Ui.Server.Uploads["upload/1001_renrenor-upload.txt"]));
                     Assert.Equal(Path.GetTempPath().TrimEnd('/'), INI.Load("Web", "UploadPath", ""));
                 }),

@@ -76,6 +76,10 @@ namespace RenreNor.Tests
                 Ui.Expect("源文件夹和目标文件夹不能相同"),
                 AddPair(src + "-missing", dest),
                 Ui.Expect("源文件夹不存在"),
+                AddPair("", dest),
+                Ui.Expect("源文件夹不存在"),
+                AddPair(src, Path.Combine(src, "inner")),
+                Ui.Expect("目标文件夹不能在源文件夹内"),
                 AddPair(src, dest),
                 Ui.Do(() =>
                 {

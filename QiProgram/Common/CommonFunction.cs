@@ -85,12 +85,23 @@ namespace System.BOI.Common
             }
         }
 
+        /// <summary>
+        /// 读取XML文件，读取失败时记录日志并返回null.
+        /// </summary>
         public static object LoadXml(string file, Type type)
         {
-            XmlSerializer xs = new XmlSerializer(type);
-            using (StreamReader sr = new StreamReader(file, Encoding.UTF8))
+            try
             {
-                return xs.Deserialize(sr);
+                XmlSerializer xs = new XmlSerializer(type);
+                using (StreamReader sr = new StreamReader(file, Encoding.UTF8))
+                {
+                    return xs.Deserialize(sr);
+                }
+            }
+            catch (Exception ex)
+            {
+                ex.CatchLog(false);
+                return null;
             }
         }
     }
