@@ -51,9 +51,8 @@ namespace RenreNor
                 rc.Y = (ClientRectangle.Height - 50) >> 1;
                 rc.Height = 50;
             }
-            LinearGradientBrush lgb = new LinearGradientBrush(rc, Color.FromArgb(0xB3, 0xE1, 0xff), Color.FromArgb(218, 241, 255), LinearGradientMode.Vertical);
-            e.Graphics.FillRectangle(lgb, rc);
-            lgb.Dispose();
+            using (LinearGradientBrush lgb = new LinearGradientBrush(rc, Color.FromArgb(0xB3, 0xE1, 0xff), Color.FromArgb(218, 241, 255), LinearGradientMode.Vertical))
+                e.Graphics.FillRectangle(lgb, rc);
             // DrawRectangle covers Width + 1 pixels, so shrink by one to keep the border on the
             // filled area.
             rc.Width -= 1;
